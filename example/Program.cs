@@ -15,7 +15,7 @@ if (args.Length == 0)
 }
 DateTime date = new DateTime(2026, 1, 1);
 for (int i = 1; i < args.Length; i++)
-	ObjectStorage.Add(LOAD_SETTINGS.storedEntity, new Dictionary<string, object> { ["Name"] = args[i], ["CreateData"] = date });
+	ObjectStorage.Add(LOAD_SETTINGS.storedEntity, new Dictionary<string, object> { [LOAD_SETTINGS.siaName.Name] = args[i], [LOAD_SETTINGS.siaCreateData.Name] = date });
 Starter starter = new Starter();
 starter.Start(new SchemaServerStarter(starter));
 Console.WriteLine($"ServerPollInterval={Configuration.ServerPollInterval} MessageTimeout={Configuration.MessageTimeout} ClientSendTimeout={Configuration.ClientSendTimeout}");

@@ -12,7 +12,7 @@ public class StarterTests
 {
 	static readonly DateTime date = new DateTime(2026, 1, 2);
 
-	static void Store(string name) => ObjectStorage.Add(LOAD_SETTINGS.storedEntity, new Dictionary<string, object> { ["Name"] = name, ["CreateData"] = date });
+	static void Store(string name) => ObjectStorage.Add(LOAD_SETTINGS.storedEntity, new Dictionary<string, object> { [LOAD_SETTINGS.siaName.Name] = name, [LOAD_SETTINGS.siaCreateData.Name] = date });
 
 	static void Start()
 	{
