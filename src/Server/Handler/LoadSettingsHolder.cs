@@ -28,7 +28,7 @@ namespace ZENDATRA.Server.Handler
 		protected override PathsCollection GetRequiredAttributes()
 		{
 			PathsCollection reqAtts = base.GetRequiredAttributes();
-			reqAtts.Add((Step)Step.All);
+			reqAtts.Add(Step.All);
 			return reqAtts;
 		}
 
@@ -44,7 +44,7 @@ namespace ZENDATRA.Server.Handler
             Criterion criterion = new Criterion(new Path(LOAD_SETTINGS.siaName), param, CriterionOperator.REGEXP);
             query.ReturnAttributes = new PathsCollection(LOAD_SETTINGS.siaName);
             query.Condition = criterion;
-            foreach (LOAD_SETTINGS ret in (query.Run())) 
+            foreach (LOAD_SETTINGS ret in query.Run()) 
             {
                 if (ret != null) 
                 {
