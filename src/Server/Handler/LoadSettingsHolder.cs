@@ -14,14 +14,14 @@ namespace ZENDATRA.Server.Handler
 			: base()
 		{
             Description = "";
-			this.storedEntity = "ZENDATRA.LOAD_SETTINGS";
+			this.storedEntity = LOAD_SETTINGS.storedEntity;
             CurrentHolder = this;
         }
 
         public override List<ProcessKey> GetProcessKeys()
         {
             List<ProcessKey> keys = base.GetNotifyKeys();
-            keys.Add(new ProcessKey("Name", "ZENDATRA.LOAD_SETTINGS"));
+            keys.Add(new ProcessKey("Name", LOAD_SETTINGS.storedEntity));
             return keys;
         }
 		
