@@ -1,6 +1,5 @@
 using GEst.Common;
 using VCLib.Common;
-using ZENDATRA.Server;
 using ZENDATRA.Server.Handler;
 using ZENDATRA.Entities;
 
