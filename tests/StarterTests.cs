@@ -50,6 +50,6 @@ public class StarterTests
 		Start();
 		List<LOAD_SETTINGS> found = LoadSettingsHolder.CurrentHolder.FindByRegex(new ConstOperand("^RegexD"));
 		Assert.Equal("RegexDaily", Assert.Single(found).Name.Value);
-		Assert.Equal(new[] { "Name" }, found[0].Attributes.Keys);
+		Assert.Equal(new[] { LOAD_SETTINGS.siaName.Name }, found[0].Attributes.Keys);
 	}
 }
